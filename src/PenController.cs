@@ -1,0 +1,55 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PenController : MonoBehaviour {
+
+    public Transform Pen;
+    Slider sliderComponent;
+    float nextTime;
+    float currentValue;
+    float value;
+    float updated_Val;
+    bool changed;
+
+    void Start () {
+        sliderComponent = GetComponent<Slider> ();
+    }
+
+    void Update () {
+        if (!GameManager.over && GameManager.start) {
+            // Only x follows the slider; y and z keep the pen's current local position.
+            Pen.transform.localPosition = new Vector3 (sliderComponent.value, Pen.transform.localPosition.y, Pen.transform.localPosition.z);
+        }
+    }
+
+    /// <summary>
+    /// The passed value is ignored. Only a flag is set, and LateUpdate handles it after Update has
+    /// already read the slider this frame.
+    /// </summary>
+    public void SliderValueChanged (float val) {
+        changed = true;
+    }
+
+    void LateUpdate () {
+        if (changed) {
+            if (Time.time < currentValue) {
+                value = currentValue;
+                changed = false;
+                return;
+            }
+            if (value < currentValue) {
+                currentValue--;
+            } else if (value > currentValue) {
+                currentValue++;
+            }
+            // From here value equals currentValue, so the MoveTowards below has the same start and
+            // target.
+            value = currentValue;
+            sliderComponent.value = Mathf.MoveTowards (currentValue, value, (-1f) * Time.deltaTime);
+            // The flag is cleared on both paths, so each change is handled once.
+            changed = false;
+        }
+
+    }
+
+}
