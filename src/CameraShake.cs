@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// While enabled, jitters the camera around the local position it had when it was enabled; when
+/// disabled, puts it back there.
+/// </summary>
+public class CameraShake : MonoBehaviour
+{
+	public float shakeAmount = 0.05f;
+
+	private Vector3 originalPos;
+
+	private void OnEnable()
+	{
+		originalPos = base.transform.localPosition;
+	}
+
+	private void Update()
+	{
+		base.transform.localPosition = originalPos + new Vector3(Random.Range(0f - shakeAmount, shakeAmount), Random.Range(0f - shakeAmount, shakeAmount), 0f);
+	}
+
+	private void OnDisable()
+	{
+		base.transform.localPosition = originalPos;
+	}
+}
