@@ -255,8 +255,13 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	private void Chartboost_didCompleteRewardedVideo(CBLocation arg1, int arg2)
 	{
-		// Clearing Check_Cont first stops the Update countdown from reaching zero and ending the
-		// run while the player is being restored.
+		// The shop's coin video raises the same event, so this acts only while a continue is
+		// pending. Clearing Check_Cont first stops the Update countdown from reaching zero and
+		// ending the run while the player is being restored.
+		if (!Check_Cont)
+		{
+			return;
+		}
 		Check_Cont = false;
 		AudioManager.instance.play("MoverStart");
 		// Refuelling to the full FuelPower and re-arming the fuel check puts the player back into
@@ -439,6 +444,13 @@ public class GameManager : MonoBehaviour
 				Tutorial.SetActive(value: false);
 				go_time_text.text = string.Empty.ToString();
 			}
+		}
+		// The rig that carries the Player moves forward while the run is on, and the distance with it.
+		if (start && !over)
+		{
+			Player.transform.parent.position += new Vector3(0f, 0f, Speed * Time.deltaTime);
+			distanceTravelled += Speed * Time.deltaTime;
+			Distance_Text.text = Mathf.RoundToInt(distanceTravelled) + "m";
 		}
 		if (Check_Cont)
 		{

@@ -153,7 +153,7 @@ public class PlayerCollision : MonoBehaviour
         if (obj.gameObject.tag == "Coin")
         {
             Destroy(obj.gameObject);
-            GameManager.Instance.Coin_text.text = (GameManager.Instance.CoinCounter++).ToString();
+            GameManager.Instance.Coin_text.text = (++GameManager.Instance.CoinCounter).ToString();
             if (AudioManager.instance)
             {
                 AudioManager.instance.play("Coin");
