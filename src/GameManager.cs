@@ -263,6 +263,9 @@ public class GameManager : MonoBehaviour
 			return;
 		}
 		Check_Cont = false;
+		// A later crash in this scene counts down the full 5 s again from an empty fill.
+		Cont_Counter = 5f;
+		loadingFill = 0f;
 		AudioManager.instance.play("MoverStart");
 		// Refuelling to the full FuelPower and re-arming the fuel check puts the player back into
 		// a normal run.
@@ -328,6 +331,7 @@ public class GameManager : MonoBehaviour
 		// step with it.
 		if (Flag_Endless)
 		{
+			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("Finish"));
 			Instance.Mover[PlayerPrefs.GetInt("Item2")].SetActive(value: true);
 			check_gotime = true;
 			StartCoroutine(wait_Start());
@@ -494,14 +498,14 @@ public class GameManager : MonoBehaviour
 			{
 				high_Dis_text.text = PlayerPrefs.GetInt("HighDis") + "m";
 			}
-			// A daily counter is added to only while its bar is at or under its target. The last
-			// run can push it past the target, and after that it no longer grows.
-			if (Distance_Bar.value <= Distance_Bar.maxValue)
+			// A daily counter is added to only while it is at or under its target (the bar itself
+			// stops at the target). The last run can push it past, and after that it no longer grows.
+			if (PlayerPrefs.GetInt("Daily_Distance_count") <= Distance_Bar.maxValue)
 			{
 				PlayerPrefs.SetInt("Daily_Distance_count", PlayerPrefs.GetInt("Daily_Distance_count") + Mathf.RoundToInt(distanceTravelled));
 				Distance_Bar.value = PlayerPrefs.GetInt("Daily_Distance_count");
 			}
-			if (Coin_Bar.value <= Coin_Bar.maxValue)
+			if (PlayerPrefs.GetInt("Daily_Coins_count") <= Coin_Bar.maxValue)
 			{
 				PlayerPrefs.SetInt("Daily_Coins_count", PlayerPrefs.GetInt("Daily_Coins_count") + Mathf.RoundToInt(CoinCounter));
 				Coin_Bar.value = PlayerPrefs.GetInt("Daily_Coins_count");
@@ -604,12 +608,12 @@ public class GameManager : MonoBehaviour
 			{
 				high_Dis_text.text = PlayerPrefs.GetInt("HighDis") + "m";
 			}
-			if (Distance_Bar.value <= Distance_Bar.maxValue)
+			if (PlayerPrefs.GetInt("Daily_Distance_count") <= Distance_Bar.maxValue)
 			{
 				PlayerPrefs.SetInt("Daily_Distance_count", PlayerPrefs.GetInt("Daily_Distance_count") + Mathf.RoundToInt(distanceTravelled));
 				Distance_Bar.value = PlayerPrefs.GetInt("Daily_Distance_count");
 			}
-			if (Coin_Bar.value <= Coin_Bar.maxValue)
+			if (PlayerPrefs.GetInt("Daily_Coins_count") <= Coin_Bar.maxValue)
 			{
 				PlayerPrefs.SetInt("Daily_Coins_count", PlayerPrefs.GetInt("Daily_Coins_count") + Mathf.RoundToInt(CoinCounter));
 				Coin_Bar.value = PlayerPrefs.GetInt("Daily_Coins_count");
@@ -706,6 +710,8 @@ public class GameManager : MonoBehaviour
 		// running.
 		case ShowResult.Finished:
 			Check_Cont = false;
+			Cont_Counter = 5f;
+			loadingFill = 0f;
 			AudioManager.instance.play("MoverStart");
 			PlayerCollision.instance.fueltime = FuelPower;
 			PlayerCollision.instance.checkFuel = true;

@@ -145,13 +145,16 @@ public class GameTests
 	public void ContinueAfterARewardedVideoResumesTheRun()
 	{
 		Crash();
-		Run("click Continue");
+		Run("wait 3", "click Continue");
 		Assert.Contains("Chartboost: rewarded video shown", log.ToString());
 		Assert.DoesNotContain("[ContinueBtn]", screen);
 		Assert.Contains("MoverStart", screen);
 		Run("wait 6");
 		Assert.DoesNotContain("[GameOver]", screen);
 		Assert.True(Game.distanceTravelled > 39f);
+		Run("touch SideCol", "wait 1.6");
+		Assert.Contains("Cont_timetext: 5", screen);
+		Assert.Contains("continue fill: 0.0", screen);
 	}
 
 	[Theory]
@@ -196,6 +199,7 @@ public class GameTests
 		Crash();
 		Run("click Skip", "click Restart");
 		Assert.Contains("[Gameplay] [Tutorial]", screen);
+		Assert.False(GameObject.FindGameObjectWithTag("Finish"));
 		Assert.Contains("go_time_text: 3", screen);
 		Run("click Home");
 		Assert.Contains("[Home]", screen);
