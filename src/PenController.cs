@@ -23,10 +23,11 @@ public class PenController : MonoBehaviour {
     }
 
     /// <summary>
-    /// The passed value is ignored. Only a flag is set, and LateUpdate handles it after Update has
+    /// Keeps the slider's new value and sets a flag; LateUpdate handles it after Update has
     /// already read the slider this frame.
     /// </summary>
     public void SliderValueChanged (float val) {
+        value = val;
         changed = true;
     }
 

@@ -93,6 +93,8 @@ public class GameTests
 	{
 		Run("click Endless", "wait 3.5", "steer 1.5");
 		Assert.Equal(1.5f, Game.Player.transform.position.x);
+		Run("wait 1");
+		Assert.Equal(1f, Game.Player.transform.position.x);
 	}
 
 	[Fact]
