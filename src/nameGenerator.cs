@@ -14,9 +14,8 @@ public class nameGenerator : MonoBehaviour
 			instance = this;
 		}
 		TextAsset textAsset = Resources.Load<TextAsset>("Names");
-		// Splits on '\n' only, so with CRLF line endings each name keeps a trailing '\r' and the
-		// "FirstNames:" header never matches.
-		string[] array = textAsset.text.Split("\n"[0]);
+		// CRLF line endings are read as '\n', so no name keeps a trailing '\r'.
+		string[] array = textAsset.text.Replace("\r\n", "\n").Split("\n"[0]);
 		// flag starts true, so every non-empty line except the header is collected.
 		bool flag = true;
 		for (int i = 0; i < array.Length; i++)

@@ -284,7 +284,19 @@ public class GameTests
 	[Fact]
 	public void NamesLoadFromResourcesWhenTheSceneStarts()
 	{
-		string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "Names.txt"));
+		string file = Path.Combine(AppContext.BaseDirectory, "Resources", "Names.txt");
+		string text = File.ReadAllText(file);
+		string[] lines = File.ReadAllLines(file);
 		Assert.Equal(lines.Skip(1), nameGenerator.instance.firstnames);
+		try
+		{
+			File.WriteAllText(file, string.Join("\r\n", lines));
+			GrassCutHost.Start();
+			Assert.Equal(lines.Skip(1), nameGenerator.instance.firstnames);
+		}
+		finally
+		{
+			File.WriteAllText(file, text);
+		}
 	}
 }
