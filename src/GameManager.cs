@@ -287,7 +287,7 @@ public class GameManager : MonoBehaviour
 		{
 			GameObject.Find("BackTyre").GetComponent<Animator>().enabled = true;
 		}
-		OutFueltext.text = string.Empty.ToString();
+		OutFueltext.text = string.Empty;
 		ContinueBtn.SetActive(false);
 		Distance_Text.transform.parent.gameObject.SetActive(value: true);
 		FuelBar.gameObject.SetActive(value: true);
@@ -307,7 +307,7 @@ public class GameManager : MonoBehaviour
 	{
 		Cont_Counter = 5f;
 		Application.targetFrameRate = 300;
-		if ((bool)AudioManager.instance)
+		if (AudioManager.instance)
 		{
 			AudioManager.instance.play("bg");
 		}
@@ -355,9 +355,9 @@ public class GameManager : MonoBehaviour
 			}
 		}
 		TotalCoin_text.text = PlayerPrefs.GetInt("Coin").ToString();
-		Distance_Challange.text = ("Cover " + PlayerPrefs.GetInt("Daily_Distance") + " m").ToString();
-		Coin_Challange.text = ("Collect " + PlayerPrefs.GetInt("Daily_Coins") + " Coins").ToString();
-		Reach_Challange.text = ("Win " + PlayerPrefs.GetInt("Daily_ReachPoint") + " Races").ToString();
+		Distance_Challange.text = "Cover " + PlayerPrefs.GetInt("Daily_Distance") + " m";
+		Coin_Challange.text = "Collect " + PlayerPrefs.GetInt("Daily_Coins") + " Coins";
+		Reach_Challange.text = "Win " + PlayerPrefs.GetInt("Daily_ReachPoint") + " Races";
 		// Progress bars take their targets from PlayerPrefs; a target of 0 gives a zero-length bar
 		// that shows as full.
 		Distance_Bar.maxValue = PlayerPrefs.GetInt("Daily_Distance");
@@ -446,7 +446,7 @@ public class GameManager : MonoBehaviour
 			{
 				check_gotime = false;
 				Tutorial.SetActive(value: false);
-				go_time_text.text = string.Empty.ToString();
+				go_time_text.text = string.Empty;
 			}
 		}
 		// The rig that carries the Player moves forward while the run is on, and the distance with it.
@@ -476,7 +476,7 @@ public class GameManager : MonoBehaviour
 			// The countdown ran out with no continue, so the run ends the same way as the "Skip"
 			// button; both paths must stay identical.
 			Check_Cont = false;
-			Cont_timetext.text = string.Empty.ToString();
+			Cont_timetext.text = string.Empty;
 			Coin_text.transform.parent.gameObject.SetActive(value: false);
 			Gameplay.SetActive(value: false);
 			GameOver.SetActive(value: true);
@@ -484,7 +484,7 @@ public class GameManager : MonoBehaviour
 			if (Flag_Endless)
 			{
 				OverDistance_Text.transform.parent.gameObject.SetActive(value: true);
-				OverCoin_text.transform.parent.gameObject.gameObject.SetActive(value: true);
+				OverCoin_text.transform.parent.gameObject.SetActive(value: true);
 				OverDistance_Text.text = Mathf.RoundToInt(distanceTravelled) + "m";
 				OverCoin_text.text = CoinCounter.ToString();
 			}
@@ -507,7 +507,7 @@ public class GameManager : MonoBehaviour
 			}
 			if (PlayerPrefs.GetInt("Daily_Coins_count") <= Coin_Bar.maxValue)
 			{
-				PlayerPrefs.SetInt("Daily_Coins_count", PlayerPrefs.GetInt("Daily_Coins_count") + Mathf.RoundToInt(CoinCounter));
+				PlayerPrefs.SetInt("Daily_Coins_count", PlayerPrefs.GetInt("Daily_Coins_count") + CoinCounter);
 				Coin_Bar.value = PlayerPrefs.GetInt("Daily_Coins_count");
 			}
 			Time.timeScale = 1f;
@@ -595,7 +595,7 @@ public class GameManager : MonoBehaviour
 			if (Flag_Endless)
 			{
 				OverDistance_Text.transform.parent.gameObject.SetActive(value: true);
-				OverCoin_text.transform.parent.gameObject.gameObject.SetActive(value: true);
+				OverCoin_text.transform.parent.gameObject.SetActive(value: true);
 				OverDistance_Text.text = Mathf.RoundToInt(distanceTravelled) + "m";
 				OverCoin_text.text = CoinCounter.ToString();
 			}
@@ -615,7 +615,7 @@ public class GameManager : MonoBehaviour
 			}
 			if (PlayerPrefs.GetInt("Daily_Coins_count") <= Coin_Bar.maxValue)
 			{
-				PlayerPrefs.SetInt("Daily_Coins_count", PlayerPrefs.GetInt("Daily_Coins_count") + Mathf.RoundToInt(CoinCounter));
+				PlayerPrefs.SetInt("Daily_Coins_count", PlayerPrefs.GetInt("Daily_Coins_count") + CoinCounter);
 				Coin_Bar.value = PlayerPrefs.GetInt("Daily_Coins_count");
 			}
 			Time.timeScale = 1f;
@@ -631,7 +631,7 @@ public class GameManager : MonoBehaviour
 			}
 			// Stops the Update countdown so the end-of-run scoring is not applied a second time.
 			Check_Cont = false;
-			Cont_timetext.text = string.Empty.ToString();
+			Cont_timetext.text = string.Empty;
 			break;
 		case "Restart":
 			Time.timeScale = 1f;
@@ -729,7 +729,7 @@ public class GameManager : MonoBehaviour
 			{
 				GameObject.Find("BackTyre").GetComponent<Animator>().enabled = true;
 			}
-			OutFueltext.text = string.Empty.ToString();
+			OutFueltext.text = string.Empty;
 			ContinueBtn.SetActive(false);
 			Distance_Text.transform.parent.gameObject.SetActive(value: true);
 			FuelBar.gameObject.SetActive(value: true);

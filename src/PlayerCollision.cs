@@ -49,7 +49,7 @@ public class PlayerCollision : MonoBehaviour
             if (totaltime <= 0)
             {
                 GameManager.Instance.Speed -= 0.5f;
-                GameManager.Instance.boosttime_text.text = string.Empty.ToString();
+                GameManager.Instance.boosttime_text.text = string.Empty;
                 GameManager.Instance.boost_counter = 0;
                 totaltime = 5.0f;
                 checkBoost = false;
@@ -196,7 +196,7 @@ public class PlayerCollision : MonoBehaviour
         // also shows this text.
         if (fueltime <= 3.0f)
         {
-            GameManager.Instance.OutFueltext.text = "Out  Of  Fuel  !".ToString();
+            GameManager.Instance.OutFueltext.text = "Out  Of  Fuel  !";
         }
     }
 

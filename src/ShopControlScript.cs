@@ -80,7 +80,7 @@ public class ShopControlScript : MonoBehaviour
             }
             else
             {
-                Fruitpricetext[i].text = string.Empty + Fruitprice[i].ToString();
+                Fruitpricetext[i].text = Fruitprice[i].ToString();
             }
 
         }
@@ -98,7 +98,7 @@ public class ShopControlScript : MonoBehaviour
             }
             else
             {
-                Moverpricetext[i].text = string.Empty + Moverprice[i].ToString();
+                Moverpricetext[i].text = Moverprice[i].ToString();
             }
 
         }
@@ -152,7 +152,7 @@ public class ShopControlScript : MonoBehaviour
             {
                 GameObject.Find("BackTyre").GetComponent<Animator>().enabled = true;
             }
-            GameManager.Instance.OutFueltext.text = string.Empty.ToString();
+            GameManager.Instance.OutFueltext.text = string.Empty;
             GameManager.Instance.ContinueBtn.SetActive(false);
             GameManager.Instance.Distance_Text.transform.parent.gameObject.SetActive(true);
             GameManager.Instance.FuelBar.gameObject.SetActive(true);
@@ -452,7 +452,7 @@ public class ShopControlScript : MonoBehaviour
         }
         else
         {
-            rewardedvideoError.text = "Ad fail.Try again".ToString();
+            rewardedvideoError.text = "Ad fail.Try again";
             StartCoroutine(Errorhide());
         }
     }
@@ -493,7 +493,7 @@ public class ShopControlScript : MonoBehaviour
                     {
                         GameObject.Find("BackTyre").GetComponent<Animator>().enabled = true;
                     }
-                    GameManager.Instance.OutFueltext.text = string.Empty.ToString();
+                    GameManager.Instance.OutFueltext.text = string.Empty;
                     GameManager.Instance.ContinueBtn.SetActive(false);
                     GameManager.Instance.Distance_Text.transform.parent.gameObject.SetActive(true);
                     GameManager.Instance.FuelBar.gameObject.SetActive(true);
@@ -514,6 +514,6 @@ public class ShopControlScript : MonoBehaviour
     IEnumerator Errorhide()
     {
         yield return new WaitForSeconds(2);
-        rewardedvideoError.text= string.Empty.ToString();
+        rewardedvideoError.text= string.Empty;
     }
 }
