@@ -289,9 +289,9 @@ public class GameManager : MonoBehaviour
 		}
 		OutFueltext.text = string.Empty;
 		ContinueBtn.SetActive(false);
-		Distance_Text.transform.parent.gameObject.SetActive(value: true);
-		FuelBar.gameObject.SetActive(value: true);
-		Coin_text.transform.parent.gameObject.SetActive(value: true);
+		Distance_Text.transform.parent.gameObject.SetActive(true);
+		FuelBar.gameObject.SetActive(true);
+		Coin_text.transform.parent.gameObject.SetActive(true);
 		over = false;
 		// Moves the player back to its local start offset on the current ground so the run resumes
 		// from a fixed point.
@@ -319,12 +319,12 @@ public class GameManager : MonoBehaviour
 		}
 		if (PlayerPrefs.GetInt("remove_ads") == 1)
 		{
-			GameObject.Find("RemoveAd").SetActive(value: false);
+			GameObject.Find("RemoveAd").SetActive(false);
 		}
 		// Item1 picks the ground set from the shop, and index 0 is always the first tile; Next
 		// spawns later tiles from indices 1 to 4.
 		Temp_Grnd = UnityEngine.Object.Instantiate(ground[PlayerPrefs.GetInt("Item1")].ground_type[0]);
-		Temp_Grnd.SetActive(value: false);
+		Temp_Grnd.SetActive(false);
 		check_Complete = false;
 		// Flag_Endless is static, so it is still true after a scene reload and the run starts here
 		// without the Home menu. This block repeats the "Endless" button case and must stay in
@@ -332,15 +332,15 @@ public class GameManager : MonoBehaviour
 		if (Flag_Endless)
 		{
 			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("Finish"));
-			Instance.Mover[PlayerPrefs.GetInt("Item2")].SetActive(value: true);
+			Instance.Mover[PlayerPrefs.GetInt("Item2")].SetActive(true);
 			check_gotime = true;
 			StartCoroutine(wait_Start());
-			DemoPlane.SetActive(value: false);
-			Temp_Grnd.SetActive(value: true);
+			DemoPlane.SetActive(false);
+			Temp_Grnd.SetActive(true);
 			SpawnHurdle();
-			Home.SetActive(value: false);
-			Gameplay.SetActive(value: true);
-			Coin_text.gameObject.SetActive(value: true);
+			Home.SetActive(false);
+			Gameplay.SetActive(true);
+			Coin_text.gameObject.SetActive(true);
 			if (GameObject.FindGameObjectWithTag("Player").activeInHierarchy)
 			{
 				Player = GameObject.FindGameObjectWithTag("Player");
@@ -441,11 +441,11 @@ public class GameManager : MonoBehaviour
 			// With 3 s on the clock the text shows 3 until 2.5 s remain, so rounding shows each
 			// whole number for about a second.
 			go_time_text.text = Mathf.RoundToInt(go_time).ToString();
-			Tutorial.SetActive(value: true);
+			Tutorial.SetActive(true);
 			if (go_time <= 0f)
 			{
 				check_gotime = false;
-				Tutorial.SetActive(value: false);
+				Tutorial.SetActive(false);
 				go_time_text.text = string.Empty;
 			}
 		}
@@ -477,14 +477,14 @@ public class GameManager : MonoBehaviour
 			// button; both paths must stay identical.
 			Check_Cont = false;
 			Cont_timetext.text = string.Empty;
-			Coin_text.transform.parent.gameObject.SetActive(value: false);
-			Gameplay.SetActive(value: false);
-			GameOver.SetActive(value: true);
+			Coin_text.transform.parent.gameObject.SetActive(false);
+			Gameplay.SetActive(false);
+			GameOver.SetActive(true);
 			PlayerPrefs.SetInt("Coin", PlayerPrefs.GetInt("Coin") + CoinCounter);
 			if (Flag_Endless)
 			{
-				OverDistance_Text.transform.parent.gameObject.SetActive(value: true);
-				OverCoin_text.transform.parent.gameObject.SetActive(value: true);
+				OverDistance_Text.transform.parent.gameObject.SetActive(true);
+				OverCoin_text.transform.parent.gameObject.SetActive(true);
 				OverDistance_Text.text = Mathf.RoundToInt(distanceTravelled) + "m";
 				OverCoin_text.text = CoinCounter.ToString();
 			}
@@ -546,17 +546,17 @@ public class GameManager : MonoBehaviour
 			// Removes the level-mode finish line before endless ground takes over.
 			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("Finish"));
 			Flag_Endless = true;
-			Instance.Mover[PlayerPrefs.GetInt("Item2")].SetActive(value: true);
+			Instance.Mover[PlayerPrefs.GetInt("Item2")].SetActive(true);
 			check_gotime = true;
 			StartCoroutine(wait_Start());
 			if (Flag_Endless)
 			{
-				DemoPlane.SetActive(value: false);
-				Temp_Grnd.SetActive(value: true);
+				DemoPlane.SetActive(false);
+				Temp_Grnd.SetActive(true);
 				SpawnHurdle();
-				Home.SetActive(value: false);
-				Gameplay.SetActive(value: true);
-				Coin_text.gameObject.SetActive(value: true);
+				Home.SetActive(false);
+				Gameplay.SetActive(true);
+				Coin_text.gameObject.SetActive(true);
 				if (GameObject.FindGameObjectWithTag("Player").activeInHierarchy)
 				{
 					Player = GameObject.FindGameObjectWithTag("Player");
@@ -588,14 +588,14 @@ public class GameManager : MonoBehaviour
 			}
 			break;
 		case "Skip":
-			Coin_text.transform.parent.gameObject.SetActive(value: false);
-			Gameplay.SetActive(value: false);
-			GameOver.SetActive(value: true);
+			Coin_text.transform.parent.gameObject.SetActive(false);
+			Gameplay.SetActive(false);
+			GameOver.SetActive(true);
 			PlayerPrefs.SetInt("Coin", PlayerPrefs.GetInt("Coin") + CoinCounter);
 			if (Flag_Endless)
 			{
-				OverDistance_Text.transform.parent.gameObject.SetActive(value: true);
-				OverCoin_text.transform.parent.gameObject.SetActive(value: true);
+				OverDistance_Text.transform.parent.gameObject.SetActive(true);
+				OverCoin_text.transform.parent.gameObject.SetActive(true);
 				OverDistance_Text.text = Mathf.RoundToInt(distanceTravelled) + "m";
 				OverCoin_text.text = CoinCounter.ToString();
 			}
@@ -638,8 +638,8 @@ public class GameManager : MonoBehaviour
 			Application.LoadLevel("GrassCut");
 			break;
 		case "Shop":
-			ShopPanel.SetActive(value: true);
-			Home.SetActive(value: false);
+			ShopPanel.SetActive(true);
+			Home.SetActive(false);
 			ShopControlScript.instance.CoinText.text = PlayerPrefs.GetInt("Coin").ToString();
 			break;
 		case "Next":
@@ -655,12 +655,12 @@ public class GameManager : MonoBehaviour
 		case "Remove_Ad":
 			break;
 		case "Challenge":
-			ChallangePanel.SetActive(value: true);
-			Home.SetActive(value: false);
+			ChallangePanel.SetActive(true);
+			Home.SetActive(false);
 			break;
 		case "Back":
-			ChallangePanel.SetActive(value: false);
-			Home.SetActive(value: true);
+			ChallangePanel.SetActive(false);
+			Home.SetActive(true);
 			break;
 		case "BackFromShop":
 			Application.LoadLevel("GrassCut");
@@ -731,9 +731,9 @@ public class GameManager : MonoBehaviour
 			}
 			OutFueltext.text = string.Empty;
 			ContinueBtn.SetActive(false);
-			Distance_Text.transform.parent.gameObject.SetActive(value: true);
-			FuelBar.gameObject.SetActive(value: true);
-			Coin_text.transform.parent.gameObject.SetActive(value: true);
+			Distance_Text.transform.parent.gameObject.SetActive(true);
+			FuelBar.gameObject.SetActive(true);
+			Coin_text.transform.parent.gameObject.SetActive(true);
 			over = false;
 			Player.transform.localPosition = new Vector3(0f, 0f, -11f);
 			break;
