@@ -18,7 +18,7 @@ public class AudioManager : MonoBehaviour
 		}
 		foreach (Sound s in sounds)
 		{
-			s.source = base.gameObject.AddComponent<AudioSource>();
+			s.source = gameObject.AddComponent<AudioSource>();
 			s.source.clip = s.clip;
 			s.source.volume = s.volume;
 			s.source.pitch = s.pitch;

@@ -12,16 +12,16 @@ public class CameraShake : MonoBehaviour
 
 	private void OnEnable()
 	{
-		originalPos = base.transform.localPosition;
+		originalPos = transform.localPosition;
 	}
 
 	private void Update()
 	{
-		base.transform.localPosition = originalPos + new Vector3(Random.Range(0f - shakeAmount, shakeAmount), Random.Range(0f - shakeAmount, shakeAmount), 0f);
+		transform.localPosition = originalPos + new Vector3(Random.Range(-shakeAmount, shakeAmount), Random.Range(-shakeAmount, shakeAmount), 0f);
 	}
 
 	private void OnDisable()
 	{
-		base.transform.localPosition = originalPos;
+		transform.localPosition = originalPos;
 	}
 }

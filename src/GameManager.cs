@@ -323,7 +323,7 @@ public class GameManager : MonoBehaviour
 		}
 		// Item1 picks the ground set from the shop, and index 0 is always the first tile; Next
 		// spawns later tiles from indices 1 to 4.
-		Temp_Grnd = UnityEngine.Object.Instantiate(ground[PlayerPrefs.GetInt("Item1")].ground_type[0]);
+		Temp_Grnd = Instantiate(ground[PlayerPrefs.GetInt("Item1")].ground_type[0]);
 		Temp_Grnd.SetActive(false);
 		check_Complete = false;
 		// Flag_Endless is static, so it is still true after a scene reload and the run starts here
@@ -331,7 +331,7 @@ public class GameManager : MonoBehaviour
 		// step with it.
 		if (Flag_Endless)
 		{
-			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("Finish"));
+			Destroy(GameObject.FindGameObjectWithTag("Finish"));
 			Instance.Mover[PlayerPrefs.GetInt("Item2")].SetActive(true);
 			check_gotime = true;
 			StartCoroutine(wait_Start());
@@ -398,24 +398,24 @@ public class GameManager : MonoBehaviour
 			Temp_Grnd_Comp = Temp_Grnd.transform.GetChild(0).GetComponent<Next>();
 			for (int i = 0; i <= Temp_Grnd_Comp.Points.Length - 1; i++)
 			{
-				UnityEngine.Object.Instantiate(Hurdle[UnityEngine.Random.Range(0, Hurdle.Length)], Temp_Grnd_Comp.Points[i].position, Temp_Grnd_Comp.Points[i].rotation).transform.SetParent(Instance.Temp_Grnd.transform);
+				Instantiate(Hurdle[UnityEngine.Random.Range(0, Hurdle.Length)], Temp_Grnd_Comp.Points[i].position, Temp_Grnd_Comp.Points[i].rotation).transform.SetParent(Instance.Temp_Grnd.transform);
 			}
 			for (int j = 0; j <= Temp_Grnd_Comp.CoinPoint.Length - 1; j++)
 			{
 				// The upper bound of Random.Range(int, int) is exclusive, so this picks from
 				// CoinPrefb indices 0 to 3 and needs at least four prefabs.
-				UnityEngine.Object.Instantiate(CoinPrefb[UnityEngine.Random.Range(0, 4)], Temp_Grnd_Comp.CoinPoint[j].position, Temp_Grnd_Comp.CoinPoint[j].rotation).transform.SetParent(Instance.Temp_Grnd.transform);
+				Instantiate(CoinPrefb[UnityEngine.Random.Range(0, 4)], Temp_Grnd_Comp.CoinPoint[j].position, Temp_Grnd_Comp.CoinPoint[j].rotation).transform.SetParent(Instance.Temp_Grnd.transform);
 			}
 			// boost_counter only ever increases, so the booster spawns on the third tile of a
 			// scene and never again.
 			boost_counter++;
 			if (boost_counter == 3)
 			{
-				UnityEngine.Object.Instantiate(booster, Temp_Grnd.transform.GetChild(0).transform.position + new Vector3(0f, 0.7f, 2f), base.transform.localRotation).transform.SetParent(Instance.Temp_Grnd.transform);
+				Instantiate(booster, Temp_Grnd.transform.GetChild(0).position + new Vector3(0f, 0.7f, 2f), transform.localRotation).transform.SetParent(Instance.Temp_Grnd.transform);
 			}
 			// FuelPoint needs at least three entries. Position and rotation come from two separate
 			// random picks, so they may belong to different points.
-			UnityEngine.Object.Instantiate(Fuel, Temp_Grnd_Comp.FuelPoint[UnityEngine.Random.Range(0, 3)].position, Temp_Grnd_Comp.FuelPoint[UnityEngine.Random.Range(0, 3)].rotation).transform.SetParent(Instance.Temp_Grnd.transform);
+			Instantiate(Fuel, Temp_Grnd_Comp.FuelPoint[UnityEngine.Random.Range(0, 3)].position, Temp_Grnd_Comp.FuelPoint[UnityEngine.Random.Range(0, 3)].rotation).transform.SetParent(Instance.Temp_Grnd.transform);
 		}
 	}
 
@@ -544,7 +544,7 @@ public class GameManager : MonoBehaviour
 		case "Endless":
 		{
 			// Removes the level-mode finish line before endless ground takes over.
-			UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("Finish"));
+			Destroy(GameObject.FindGameObjectWithTag("Finish"));
 			Flag_Endless = true;
 			Instance.Mover[PlayerPrefs.GetInt("Item2")].SetActive(true);
 			check_gotime = true;

@@ -22,8 +22,8 @@ public class Next : MonoBehaviour
 		{
 			// Indices 1 to 4 of ground_type are used (the upper bound is exclusive), so each set
 			// needs at least five tiles. The 11.73 z offset sets the distance between tiles.
-			GameManager.Instance.Temp_Grnd = UnityEngine.Object.Instantiate(GameManager.Instance.ground[PlayerPrefs.GetInt("Item1")].ground_type[Random.Range(1, 5)], base.transform.position + new Vector3(0f, -1f, 11.73f), Quaternion.Euler(0f, 0f, 0f));
-			GameManager.Instance.Camera2.transform.position = base.transform.position + new Vector3(0f, 5f, 11.9f);
+			GameManager.Instance.Temp_Grnd = Instantiate(GameManager.Instance.ground[PlayerPrefs.GetInt("Item1")].ground_type[Random.Range(1, 5)], transform.position + new Vector3(0f, -1f, 11.73f), Quaternion.identity);
+			GameManager.Instance.Camera2.transform.position = transform.position + new Vector3(0f, 5f, 11.9f);
 			// Temp_Grnd is replaced before SpawnHurdle runs, so the new tile, not this one, gets
 			// populated.
 			GameManager.Instance.SpawnHurdle();
