@@ -15,18 +15,18 @@ public class nameGenerator : MonoBehaviour
 		}
 		TextAsset textAsset = Resources.Load<TextAsset>("Names");
 		// CRLF line endings are read as '\n', so no name keeps a trailing '\r'.
-		string[] array = textAsset.text.Replace("\r\n", "\n").Split("\n"[0]);
-		// flag starts true, so every non-empty line except the header is collected.
-		bool flag = true;
-		for (int i = 0; i < array.Length; i++)
+		string[] lines = textAsset.text.Replace("\r\n", "\n").Split('\n');
+		// readingFirstNames starts true, so every non-empty line except the header is collected.
+		bool readingFirstNames = true;
+		for (int i = 0; i < lines.Length; i++)
 		{
-			if (array[i] == "FirstNames:")
+			if (lines[i] == "FirstNames:")
 			{
-				flag = true;
+				readingFirstNames = true;
 			}
-			else if (!(array[i] == string.Empty) && flag)
+			else if (lines[i] != string.Empty && readingFirstNames)
 			{
-				firstnames.Add(array[i]);
+				firstnames.Add(lines[i]);
 			}
 		}
 	}
