@@ -469,7 +469,7 @@ public class GameManager : MonoBehaviour
 			}
 			// Returning early here also skips the rest of Update for this frame, until the
 			// countdown ends.
-			if (!(Cont_Counter <= 0f))
+			if (Cont_Counter > 0f)
 			{
 				return;
 			}

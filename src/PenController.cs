@@ -46,7 +46,7 @@ public class PenController : MonoBehaviour {
             // From here value equals currentValue, so the MoveTowards below has the same start and
             // target.
             value = currentValue;
-            sliderComponent.value = Mathf.MoveTowards (currentValue, value, (-1f) * Time.deltaTime);
+            sliderComponent.value = Mathf.MoveTowards (currentValue, value, -Time.deltaTime);
             // The flag is cleared on both paths, so each change is handled once.
             changed = false;
         }
