@@ -80,11 +80,11 @@ public static class GrassCutScene
 		Rigidbody body = gm.Player.AddComponent<Rigidbody>();
 		body.useGravity = false;
 		body.isKinematic = true;
-		Transform movers0 = Make("Body", gm.Player.transform).transform;
+		Transform vehicleBody = Make("Body", gm.Player.transform).transform;
 		gm.Mover = new GameObject[4];
 		for (int i = 0; i < 4; i++)
 		{
-			gm.Mover[i] = Panel("Mover" + i, movers0, false);
+			gm.Mover[i] = Panel("Mover" + i, vehicleBody, false);
 			Make("FrontTyre", gm.Mover[i].transform).AddComponent<Animator>();
 			Make("BackTyre", gm.Mover[i].transform).AddComponent<Animator>();
 		}
